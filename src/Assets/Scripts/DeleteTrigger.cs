@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public class DeleteTrigger : MonoBehaviour {
+	public GameObject _target;
+	public float _distance = 25;
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		if (_target) {
+			transform.position = new Vector3 (_target.transform.position.x - _distance, transform.position.y, transform.position.z);
+		}
+	}
+
+	void OnTriggerEnter(Collider other)
+	{
+		Destroy(other.gameObject);
+	}
+}
