@@ -45,7 +45,8 @@ public class GameManager : MonoBehaviour {
 
     public void movePlayers(Vector3[] positions)
     {
-
+        _player1.transform.position = positions[0];
+        _player2.transform.position = positions[1];
     }
 
     public GameObject GetHumanPlayer()

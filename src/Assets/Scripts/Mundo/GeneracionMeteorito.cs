@@ -16,7 +16,7 @@ public class GeneracionMeteorito : MonoBehaviour {
 	{
 		if (!m_generador.esIntocable (m_manager.GetGodPlayer ().transform)) {
 			Vector2 actual = m_generador.getTile (m_manager.GetGodPlayer ().transform);
-			Vector2 posicion = m_generador.getTilePosition (Mathf.RoundToInt (actual.x), Mathf.RoundToInt (actual.y));
+			Vector2 posicion = m_generador.getTilePosition (Mathf.FloorToInt (actual.x), Mathf.FloorToInt (actual.y));
 			Vector3 destino = new Vector3 (posicion.x, altura, posicion.y);
 			Debug.Log ("asdfasdfasdfasfasdfasdfa->" + destino);
 			Instantiate (Meteoro, destino, Quaternion.identity);

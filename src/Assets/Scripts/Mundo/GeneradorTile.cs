@@ -249,7 +249,7 @@ public class GeneradorTile : MonoBehaviour {
 			Quaternion rot = Quaternion.Euler(new Vector3(0, 90, 0));
 			GameObject tile = Instantiate(tileIntercambio, pos, rot) as GameObject;	
 			height += tileSizeZ;	
-			tile.name = generaStringTile(i, m_tablero[0].Count);
+			tile.name = generaStringTile(i, m_tablero[0].Count - 1);
 		}
 
 		GameObject tile3 = Instantiate(tileBarrancoUp, new Vector3(posX, 0, height), Quaternion.identity) as GameObject;		
@@ -258,6 +258,7 @@ public class GeneradorTile : MonoBehaviour {
 
 		//Update poisition X
 		posX += tileSizeX;
+		instanciarPiedrasFlotantes(ultimaPosicionX, posX);
 		ultimaPosicionX = posX;
 		ultimoInstanciado = m_tablero [0].Count;
 	}
