@@ -287,7 +287,7 @@ public class GameTests {
 		Assert.Equal(LayerMask.NameToLayer("God"), p1.layer);
 		Assert.Equal(LayerMask.NameToLayer("Human"), p2.layer);
 		Assert.Equal(RigidbodyConstraints.FreezePositionY, p1.rigidbody.constraints);
-		Assert.Equal(RigidbodyConstraints.None, p2.rigidbody.constraints);
+		Assert.Equal(0, (int)p2.rigidbody.constraints);
 		Assert.True(p1.transform.FindChild("Spotlight").gameObject.activeSelf && !p1.transform.FindChild("Soul").gameObject.activeSelf);
 		Assert.True(!p2.transform.FindChild("Spotlight").gameObject.activeSelf && p2.transform.FindChild("Soul").gameObject.activeSelf);
 		Assert.Equal(6, p1.transform.position.z);

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine {
 	[Flags]
-	public enum RigidbodyConstraints { None = 0, FreezePositionY = 4 }
+	public enum RigidbodyConstraints { FreezePositionY = 4 }
 
 	public enum ForceMode { Force, Impulse }
 
