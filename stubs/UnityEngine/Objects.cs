@@ -61,7 +61,7 @@ namespace UnityEngine {
 			g.layer = original.layer;
 			g.active = original.active;
 			g.transform.parent = parent;
-			g.transform.position = original.transform.position;
+			g.transform.local = original.transform.local;
 			g.transform.rotation = original.transform.rotation;
 			clones[original] = g;
 			foreach (Component c in original.components.GetRange(1, original.components.Count - 1)) {
@@ -123,7 +123,7 @@ namespace UnityEngine {
 	}
 
 	public class Transform : Component {
-		Vector3 local;
+		internal Vector3 local;
 		Transform up;
 		internal List<Transform> children = new List<Transform>();
 		// world rotation; a child does not turn with its parent
