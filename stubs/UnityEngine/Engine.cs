@@ -61,10 +61,9 @@ namespace UnityEngine {
 		}
 
 		// a prefab: kept out of the scene, to be instantiated
-		public static GameObject KeepOut(GameObject prefab) {
+		public static void KeepOut(GameObject prefab) {
 			objects.Remove(prefab);
 			foreach (Transform child in prefab.transform.children) KeepOut(child.gameObject);
-			return prefab;
 		}
 
 		// a bare name is held at 1, "Name=-1" gives an axis its value
@@ -100,7 +99,7 @@ namespace UnityEngine {
 		static List<MonoBehaviour> Behaviours() {
 			List<MonoBehaviour> list = new List<MonoBehaviour>();
 			foreach (GameObject g in objects)
-				if (g.activeInHierarchy && !g.destroyed)
+				if (g.activeInHierarchy)
 					foreach (Component c in g.components)
 						if (c is MonoBehaviour) list.Add((MonoBehaviour)c);
 			return list;

@@ -111,11 +111,11 @@ namespace UnityEngine {
 		public void SendMessage(string methodName) { Engine.Send(this, methodName); }
 
 		public static GameObject Find(string name) {
-			return Engine.objects.Find(g => g.name == name && g.activeInHierarchy && !g.destroyed);
+			return Engine.objects.Find(g => g.name == name && g.activeInHierarchy);
 		}
 
 		public static GameObject FindGameObjectWithTag(string tag) {
-			return Engine.objects.Find(g => g.tag == tag && g.activeInHierarchy && !g.destroyed);
+			return Engine.objects.Find(g => g.tag == tag && g.activeInHierarchy);
 		}
 	}
 

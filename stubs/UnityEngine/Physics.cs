@@ -61,7 +61,7 @@ namespace UnityEngine {
 		static List<BoxCollider> Boxes() {
 			List<BoxCollider> boxes = new List<BoxCollider>();
 			foreach (GameObject g in Engine.objects)
-				if (g.activeInHierarchy && !g.destroyed)
+				if (g.activeInHierarchy)
 					foreach (Component c in g.components)
 						if (c is BoxCollider && ((BoxCollider)c).enabled) boxes.Add((BoxCollider)c);
 			return boxes;
