@@ -224,6 +224,17 @@ public class GameTests {
 	}
 
 	[Fact]
+	public void TheRayIsLaunchedAsFastOnASlowerMachine() {
+		Game();
+		Time.deltaTime = 0.05f;
+		try {
+			Play(2, "Fire2P2");
+			// speed 25 * 1000 * 0.02, over one fixed step of 0.02 on a mass of 1
+			Assert.Equal(-10, Get<Rigidbody>("Rayo(Clone)").velocity.x, 3);
+		} finally { Time.deltaTime = 0.02f; }
+	}
+
+	[Fact]
 	public void NightDimsTheLightForItsSeconds() {
 		Game();
 		Play(1, "Fire3P2");

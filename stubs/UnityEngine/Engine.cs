@@ -14,7 +14,9 @@ namespace UnityEngine {
 	}
 
 	public static class Time {
-		public static float deltaTime { get { return 0.02f; } }
+		// the frame's length, which a test may set to play another machine; physics steps at the fixed one
+		public static float deltaTime = 0.02f;
+		public static float fixedDeltaTime { get { return 0.02f; } }
 		public static float time { get; internal set; }
 	}
 

@@ -17,7 +17,7 @@ namespace UnityEngine {
 		public RigidbodyConstraints constraints;
 
 		public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) {
-			velocity += force * ((mode == ForceMode.Impulse ? 1 : Time.deltaTime) / mass);
+			velocity += force * ((mode == ForceMode.Impulse ? 1 : Time.fixedDeltaTime) / mass);
 		}
 	}
 
@@ -91,7 +91,7 @@ namespace UnityEngine {
 		internal static void Reset() { contacts.Clear(); }
 
 		internal static void Step() {
-			float dt = Time.deltaTime;
+			float dt = Time.fixedDeltaTime;
 			foreach (GameObject g in Engine.objects) {
 				Rigidbody r = g.rigidbody;
 				if (r == null || r.isKinematic || !g.activeInHierarchy) continue;

@@ -11,6 +11,6 @@ public class RayLauncher : MonoBehaviour {
 
         speed *= 1000;
 
-        rayClone.rigidbody.AddForce(Vector3.right * -1 * speed * Time.deltaTime);
+        rayClone.rigidbody.AddForce(Vector3.right * -1 * speed * Time.fixedDeltaTime);
     }
 }
