@@ -129,11 +129,11 @@ public class GameManager : MonoBehaviour {
             _player2.transform.FindChild("Soul").gameObject.SetActive(false);
             _player1.transform.FindChild("Soul").gameObject.SetActive(true);
 
-            Vector3 oldP1Position = _player2.transform.position;
+            Vector3 oldP2Position = _player2.transform.position;
 			float zP2 = _generator.GetComponent<GeneradorTile>().posicionZCarril(_initialCarril);
 			_player2.transform.position = new Vector3(_player1.transform.position.x + _offsetWhenChanging, _player1.transform.position.y , zP2);
             _player2.GetComponent<GodPlayer>().SetCarril(_initialCarril);
-            _player1.transform.position = new Vector3(oldP1Position.x + _offsetWhenChanging, oldP1Position.y + 1, zP2);
+            _player1.transform.position = new Vector3(oldP2Position.x + _offsetWhenChanging, oldP2Position.y + 1, zP2);
             _player1.GetComponent<HumanPlayer>().SetCarril(_initialCarril);
         }
     }

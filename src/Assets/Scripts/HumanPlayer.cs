@@ -44,22 +44,22 @@ public class HumanPlayer : MonoBehaviour
         {
             Vector3 position = gameObject.transform.position;
 
-            float _zCarril = 0;
+            float zCarril = 0;
             if (Vertical > 0)
             {
-                _zCarril = _gameManager.GetComponent<GameManager>().GetZCarril(_carril + 1);
-                if (!Physics.Raycast(transform.position + new Vector3(0, 0.5f, 0), Vector3.forward, Mathf.Abs(_zCarril - position.z), 1 << LayerMask.NameToLayer("Obstacle")))
+                zCarril = _gameManager.GetComponent<GameManager>().GetZCarril(_carril + 1);
+                if (!Physics.Raycast(transform.position + new Vector3(0, 0.5f, 0), Vector3.forward, Mathf.Abs(zCarril - position.z), 1 << LayerMask.NameToLayer("Obstacle")))
                 {
-                    position = new Vector3(position.x, position.y, _zCarril);
+                    position = new Vector3(position.x, position.y, zCarril);
                     _carril++;
                 }
             }
             else
             {
-                _zCarril = _gameManager.GetComponent<GameManager>().GetZCarril(_carril - 1);
-                if (!Physics.Raycast(transform.position + new Vector3(0, 0.5f, 0), Vector3.back, Mathf.Abs(_zCarril - position.z), 1 << LayerMask.NameToLayer("Obstacle")))
+                zCarril = _gameManager.GetComponent<GameManager>().GetZCarril(_carril - 1);
+                if (!Physics.Raycast(transform.position + new Vector3(0, 0.5f, 0), Vector3.back, Mathf.Abs(zCarril - position.z), 1 << LayerMask.NameToLayer("Obstacle")))
                 {
-                    position = new Vector3(position.x, position.y, _zCarril);
+                    position = new Vector3(position.x, position.y, zCarril);
                     _carril--;
                 }
             }

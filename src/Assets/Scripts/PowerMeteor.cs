@@ -9,6 +9,6 @@ public class PowerMeteor : Power
     public override void Use()
     {
         Debug.Log("METEOR!!!!");
-        GameObject.Find("GeneradorMundo").GetComponent<GeneracionMeteorito>().spawnMeteroro();
+        GameObject.Find("GeneradorMundo").GetComponent<GeneracionMeteorito>().spawnMeteoro();
     }
 }

@@ -12,7 +12,7 @@ public class GeneracionMeteorito : MonoBehaviour {
 		m_manager = GameObject.Find("GameManager").GetComponent<GameManager>();
 	}
 
-	public void spawnMeteroro()
+	public void spawnMeteoro()
 	{
 		if (!m_generador.esIntocable (m_manager.GetGodPlayer ().transform)) {
 			Vector2 actual = m_generador.getTile (m_manager.GetGodPlayer ().transform);

@@ -192,8 +192,8 @@ public class GeneradorTile : MonoBehaviour {
 			height = tileSizeZ / 2;
 			//Positions rule 1) Step atras
 			height -= tileSizeZ;
-			GameObject tile0 = Instantiate(tileBarrancoDown, new Vector3(posX, 0, height), Quaternion.identity) as GameObject;
-			tile0.name = "BarrancoInferior";
+			GameObject barrancoInferior = Instantiate(tileBarrancoDown, new Vector3(posX, 0, height), Quaternion.identity) as GameObject;
+			barrancoInferior.name = "BarrancoInferior";
 			//Positions rule 3) Reset posicion
 			height += tileSizeZ;
 
@@ -222,8 +222,8 @@ public class GeneradorTile : MonoBehaviour {
 				height += tileSizeZ;
 			}
 
-			GameObject tile1 = Instantiate(tileBarrancoUp, new Vector3(posX, 0, height), Quaternion.identity) as GameObject;
-			tile1.name = "BarrancoSuperior";
+			GameObject barrancoSuperior = Instantiate(tileBarrancoUp, new Vector3(posX, 0, height), Quaternion.identity) as GameObject;
+			barrancoSuperior.name = "BarrancoSuperior";
 
 			//Update poisition X
 			posX += tileSizeX;
@@ -233,8 +233,8 @@ public class GeneradorTile : MonoBehaviour {
 		//Positions rule 1) Step atras
 		height -= tileSizeZ;
 
-		GameObject tile2 = Instantiate(tileBarrancoDown, new Vector3(posX, 0, height), Quaternion.identity) as GameObject;
-		tile2.name = "BarrancoInferior";
+		GameObject barrancoInferiorIntercambio = Instantiate(tileBarrancoDown, new Vector3(posX, 0, height), Quaternion.identity) as GameObject;
+		barrancoInferiorIntercambio.name = "BarrancoInferior";
 
 		//Positions rule 3) Reset posicion
 		height += tileSizeZ;
@@ -252,8 +252,8 @@ public class GeneradorTile : MonoBehaviour {
 			tile.name = generaStringTile(i, m_tablero[0].Count - 1);
 		}
 
-		GameObject tile3 = Instantiate(tileBarrancoUp, new Vector3(posX, 0, height), Quaternion.identity) as GameObject;		
-		tile3.name = "BarrancoSuperior";
+		GameObject barrancoSuperiorIntercambio = Instantiate(tileBarrancoUp, new Vector3(posX, 0, height), Quaternion.identity) as GameObject;		
+		barrancoSuperiorIntercambio.name = "BarrancoSuperior";
 
 
 		//Update poisition X

@@ -24,12 +24,12 @@ public class GodPlayer : MonoBehaviour
     void Update ()
     {
         //ENGLISH - Scene 1 ; Spanish - Escena 2
-        float horizontal = Input.GetAxisRaw("Vertical" + this.gameObject.tag);
+        float vertical = Input.GetAxisRaw("Vertical" + this.gameObject.tag);
         //controla el cambio de carril con delay
-        if (!_changing && horizontal != 0f)
+        if (!_changing && vertical != 0f)
         {
             Vector3 mPosition = this.transform.position;   
-            if (horizontal > 0)
+            if (vertical > 0)
             {
                 mPosition = new Vector3(mPosition.x , mPosition.y , _gameManager.GetComponent<GameManager>().GetZCarril(++_carril));
             }
@@ -54,11 +54,11 @@ public class GodPlayer : MonoBehaviour
 
 
         //ENGLISH - Scene 1 ; Spanish - Escena 2
-        float vertical = Input.GetAxis("Horizontal" + this.gameObject.tag);
+        float horizontal = Input.GetAxis("Horizontal" + this.gameObject.tag);
         //Movimiento horizontal
-        if (vertical != 0f)
+        if (horizontal != 0f)
         {
-            transform.Translate(_speed * vertical * Time.deltaTime, 0, 0);
+            transform.Translate(_speed * horizontal * Time.deltaTime, 0, 0);
         }
 
         //PowerHole ENG ESC 1, SPA ESC 2
