@@ -42,8 +42,6 @@ namespace UnityEngine {
 	public static class Mathf {
 		public static float Abs(float f) { return Math.Abs(f); }
 		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
-		// Unity rounds a half to the even number
-		public static int RoundToInt(float f) { return (int)Math.Round(f, MidpointRounding.ToEven); }
 	}
 
 	public static class Random {

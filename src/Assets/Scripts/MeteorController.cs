@@ -10,7 +10,7 @@ public class MeteorController : MonoBehaviour {
     void OnCollisionEnter(Collision col)
 	{
 		Destroy(Estela.gameObject);
-		Instantiate(ExplosionPrefab, transform.position + new Vector3(0, 0, 0), ExplosionPrefab.transform.rotation);
+		Instantiate(ExplosionPrefab, transform.position, ExplosionPrefab.transform.rotation);
 
         GameManager gm = GameObject.Find("GameManager").GetComponent<GameManager>();
         if (col.gameObject == gm.GetHumanPlayer())

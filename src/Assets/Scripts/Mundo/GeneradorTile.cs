@@ -293,17 +293,14 @@ public class GeneradorTile : MonoBehaviour {
 		// Random Angle Height, AngleX, AngleZ
 		int angulo = UnityEngine.Random.Range(0, 360);
 		angulo = 0;
-		float altura = Obstaculos[index].renderer.bounds.size.y;
-		float tileSizeY = tileEmpty.renderer.bounds.size.y;
-		float y = 0;
-		Vector3 pos = new Vector3 (posX, y, posZ);
+		Vector3 pos = new Vector3 (posX, 0, posZ);
 		Instantiate (Obstaculos [index], pos, Quaternion.Euler (0, angulo, 0));
 	}
 
 	//Instancia n piedras flotantes en 2d entre x1 y x2
 	void instanciarPiedrasFlotantes(float origenX, float destinoX){
 		Debug.Log ("instanciar piedras");
-		float step = (origenX);
+		float step = origenX;
 		while(step <= destinoX)
 		{
 			//por cada uno de los totalPiedras a probar   

@@ -15,9 +15,6 @@ public class GeneradorTormenta : MonoBehaviour {
 	
 	public void spawnTormenta () 
 	{
-		Vector2 actual = m_generador.getTile (m_manager.GetGodPlayer ().transform);
-		int i = Mathf.RoundToInt (actual.x);
-
 		Vector3 player = m_manager.GetGodPlayer ().transform.position;
 		instanciado = Instantiate (Tormenta, player + new Vector3(0, 3, 0), Quaternion.identity) as GameObject;
 		Destroy (instanciado, m_segundos);
